@@ -45,7 +45,7 @@ public static class Scenes {
 	}
 
 	static T fill<T> (T script) where T : MonoBehaviour {
-		foreach (FieldInfo field in typeof (T).GetFields ()) {
+		foreach (FieldInfo field in typeof (T).GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 			if (field.FieldType == typeof (GameObject)) {
 				field.SetValue (script, new GameObject (field.Name));
 			} else if (field.FieldType == typeof (Sprite)) {
