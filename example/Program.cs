@@ -70,6 +70,9 @@ static class Program {
 		if (game.spinStopButton.gameObject.activeSelf) {
 			s += " | stop";
 		}
+		if (AudioListener.volume == 0) {
+			s += " | sound off";
+		}
 		doubleOrNothing card = Scenes.card ();
 		if (card != null) {
 			s += " | cards " + card.initVal.text + " / " + card.endVal.text + (card.openCard.transform.localScale.x > 0 ? ", open " + card.openCard.sprite.name : ", face down");

@@ -164,7 +164,7 @@ namespace UnityEngine {
 	// The host's frame loop.
 	public static class PlayerLoop {
 		public const float frameTime = 1f / 60;
-		public static double time;
+		internal static double time;
 		internal static List<Coroutine> coroutines = new List<Coroutine> ();
 		// Systems that advance each frame after the scripts' Update and coroutines (the tweens).
 		public static event Action<float> systems;
