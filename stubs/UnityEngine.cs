@@ -108,7 +108,7 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Component {
-		internal bool awoken, started;
+		internal bool started;
 
 		public Coroutine StartCoroutine (IEnumerator routine) {
 			Coroutine coroutine = new Coroutine (this, routine);
@@ -179,17 +179,13 @@ namespace UnityEngine {
 			time += frameTime;
 			Input.next ();
 			List<MonoBehaviour> running = behaviours ();
-			foreach (MonoBehaviour behaviour in running) {
-				if (!behaviour.awoken) {
-					behaviour.awoken = true;
-					call (behaviour, "Awake");
-				}
+			List<MonoBehaviour> starting = running.FindAll (b => !b.started);
+			foreach (MonoBehaviour behaviour in starting) {
+				behaviour.started = true;
+				call (behaviour, "Awake");
 			}
-			foreach (MonoBehaviour behaviour in running) {
-				if (!behaviour.started) {
-					behaviour.started = true;
-					call (behaviour, "Start");
-				}
+			foreach (MonoBehaviour behaviour in starting) {
+				call (behaviour, "Start");
 			}
 			foreach (MonoBehaviour behaviour in running) {
 				if (!behaviour.gameObject.destroyed) {

@@ -28,7 +28,11 @@ public class GameTests {
 	}
 
 	float credit () {
-		return float.Parse (game.credit.text.Replace (",", ""));
+		return shown (game.credit);
+	}
+
+	static float shown (UnityEngine.UI.Text text) {
+		return float.Parse (text.text.Replace (",", ""));
 	}
 
 	void spin () {
@@ -94,7 +98,7 @@ public class GameTests {
 			foreach (GameObject reel in new[] { game.reel1, game.reel2, game.reel3 }) {
 				Assert.Equal (0, (reel.transform.localPosition.y + 128) % 50);
 			}
-			Assert.Equal (before - 1 + float.Parse (game.winText.text.Replace (",", "")), credit ());
+			Assert.Equal (before - 1 + shown (game.winText), credit ());
 			Assert.Equal (credit (), PlayerPrefs.GetFloat ("score", 0));
 			Assert.True (game.spinbtn.interactable && game.betOne.interactable && game.betMax.interactable);
 		}
@@ -212,7 +216,7 @@ public class GameTests {
 			if (!game.DONButton.gameObject.activeSelf) {
 				continue;
 			}
-			float win = float.Parse (game.winText.text.Replace (",", ""));
+			float win = shown (game.winText);
 			game.openMiniGame ();
 			PlayerLoop.frame ();
 			doubleOrNothing card = Scenes.card ();
