@@ -33,7 +33,13 @@ static class Program {
 				card.takeCard (words [0] + "Btn");
 				break;
 			case "wheel ?" when int.TryParse (arg, out number): game.makePayout (number); break;
-			case "collect": game.removeSpinPop (); break;
+			case "collect":
+				if (!game.spinWheelPop.activeSelf) {
+					Console.WriteLine ("the wheel pop-up is not showing");
+					continue;
+				}
+				game.removeSpinPop ();
+				break;
 			case "video": game.showVideo (); break;
 			case "leaderboard": game.showLeaderBoard (); break;
 			case "back": PlayerLoop.focus (true); break;

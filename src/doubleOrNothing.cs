@@ -17,6 +17,9 @@ public class doubleOrNothing : MonoBehaviour {
 
     Sprite[] allCard = new Sprite[4];
 
+    // Set by the first pick: the gamble is one pick.
+    bool picked;
+
     // Use this for initialization
     void Start () {
 
@@ -39,6 +42,9 @@ public class doubleOrNothing : MonoBehaviour {
 
     public void takeCard(string btnName)
     {
+        if (picked)
+            return;
+        picked = true;
 
         string userSelected = string.Empty;
 
@@ -60,8 +66,6 @@ public class doubleOrNothing : MonoBehaviour {
 
         openCard.GetComponent<Image>().sprite = allCard[result];
         openCard.transform.DOScaleX(0.7f, 0.3f);
-        // Nothing stops a second pick while the first result is pending, so repeated taps start
-        // more checks.
         StartCoroutine(checkWin(userSelected, userGot));
     }
 

@@ -321,6 +321,10 @@ public class gameOne : MonoBehaviour {
 	void loadAdmobInter() {
 		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
+		// The previous interstitial is released before a new one takes its place.
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd(adUnitId);
 
 		// Create an empty ad request.
@@ -368,6 +372,8 @@ public class gameOne : MonoBehaviour {
 		rewardBasedVideo.LoadAd(request, adUnitId);
 
 
+		// The video is a singleton that keeps its handlers, so the old one is taken off first.
+		rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
 		rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
 	}
 
@@ -457,6 +463,15 @@ public class gameOne : MonoBehaviour {
 
 
 	public void spinReel() {
+		// A bet above the credit is not taken: auto-spin stops and the buttons stay usable.
+		if (balance < betMoney) {
+			stopAutoSpin ();
+			spinbtn.interactable = true;
+			betOne.interactable = true;
+			betMax.interactable = true;
+			return;
+		}
+
 		spinBonus = 0;
 
 		balance -= betMoney;
@@ -933,6 +948,9 @@ public class gameOne : MonoBehaviour {
 	}
 
 	public void removeSpinPop() {
+		// The pop-up closes on collect, so its win is paid once.
+		spinWheelPop.SetActive (false);
+
 		StartCoroutine (countWin(spinBonus));
 
 		winBoxAnimation.Play ("winBoxAnim", -1, 0f);

@@ -72,6 +72,10 @@ namespace GoogleMobileAds.Api {
 				Debug.Log ("AdMob: interstitial " + adUnitId + " shown");
 			}
 		}
+
+		public void Destroy () {
+			loaded = false;
+		}
 	}
 
 	public class RewardBasedVideoAd {

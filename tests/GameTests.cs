@@ -102,6 +102,14 @@ public class GameTests {
 			Assert.Equal (credit (), PlayerPrefs.GetFloat ("score", 0));
 			Assert.True (game.spinbtn.interactable && game.betOne.interactable && game.betMax.interactable);
 		}
+		// A bet above the credit is not taken.
+		PlayerPrefs.SetFloat ("score", 2);
+		start (false);
+		game.betMaxCredit ();
+		spin ();
+		Assert.False (moving (game.reel1));
+		Assert.Equal (2, credit ());
+		Assert.True (game.spinbtn.interactable && game.betOne.interactable && game.betMax.interactable);
 	}
 
 	[Fact]
@@ -131,6 +139,19 @@ public class GameTests {
 		PlayerLoop.run (8);
 		Assert.Equal (stopped, credit ());
 		Assert.True (game.spinbtn.interactable);
+		// Auto-spin stops when the credit no longer covers the bet, and the buttons work again.
+		PlayerPrefs.SetFloat ("score", 3);
+		start (false);
+		game.betMaxCredit ();
+		game.spinButtonPressed ();
+		PlayerLoop.run (1.6f);
+		for (int frame = 0; frame < 18000 && !game.spinbtn.gameObject.activeSelf; frame++) {
+			PlayerLoop.frame ();
+			Assert.True (credit () >= 0);
+		}
+		PlayerLoop.run (8);
+		Assert.True (game.spinbtn.gameObject.activeSelf && game.spinbtn.interactable && game.betOne.interactable);
+		Assert.True (PlayerPrefs.GetFloat ("score", 0) >= 0);
 	}
 
 	[Fact]
@@ -199,6 +220,7 @@ public class GameTests {
 			Assert.Equal ("50", game.spinWin.text);
 			float before = credit ();
 			Assert.Contains (ad, said (() => game.removeSpinPop ()));
+			Assert.False (game.spinWheelPop.activeSelf);
 			PlayerLoop.run (2);
 			Assert.Equal (before + 50, credit ());
 			Assert.Equal (credit (), PlayerPrefs.GetFloat ("score", 0));
@@ -227,6 +249,12 @@ public class GameTests {
 			PlayerLoop.run (0.5f);
 			Assert.Equal (0.7f, card.openCard.transform.localScale.x);
 			bool red = card.openCard.sprite == card.d || card.openCard.sprite == card.h;
+			// Only the first pick counts: tapping again draws no new card.
+			Sprite seen = card.openCard.sprite;
+			for (int tap = 0; tap < 10; tap++) {
+				card.takeCard ("blackBtn");
+				Assert.Same (seen, card.openCard.sprite);
+			}
 			PlayerLoop.run (3);
 			Assert.Equal (before - 1 + (red ? 2 * win : 0), credit ());
 			Assert.Null (Scenes.card ());
