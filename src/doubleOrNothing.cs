@@ -64,7 +64,7 @@ public class doubleOrNothing : MonoBehaviour {
         else
             userGot = "red";
 
-        openCard.GetComponent<Image>().sprite = allCard[result];
+        openCard.sprite = allCard[result];
         openCard.transform.DOScaleX(0.7f, 0.3f);
         StartCoroutine(checkWin(userSelected, userGot));
     }

@@ -652,7 +652,7 @@ public class gameOne : MonoBehaviour {
 	/// 372 gives 4 and 72 gives 5. Position 172 gives 6 (the wheel) only on reel 3 and 1 on the
 	/// other reels. Any other position returns -1, which matches no pay line.
 	/// </summary>
-	float getSymbolId(float position, float reelNum) {
+	int getSymbolId(float position, float reelNum) {
 		int id = -1;
 
 		if (position == -28) {
@@ -692,9 +692,9 @@ public class gameOne : MonoBehaviour {
 
 	void payout() {
 		
-		float spin1;
-		float spin2;
-		float spin3;
+		int spin1;
+		int spin2;
+		int spin3;
 
 		spin1 = getSymbolId (reel1End, 1);
 		spin2 = getSymbolId (reel2End, 2);
@@ -788,9 +788,9 @@ public class gameOne : MonoBehaviour {
 			Debug.Log (spin1 + "<>" + spin2 + "<>" + spin3);
 
 			if (spin1 == spin2 && spin2 == spin3) {
-				animateReels ((int)spin1, (int)spin2, (int)spin3, true, true, true);
+				animateReels (spin1, spin2, spin3, true, true, true);
 			} else if (spin1 != 5 && spin2 != 5 && spin3 != 5) {
-				animateReels ((int)spin1, (int)spin2, (int)spin3, true, true, true);
+				animateReels (spin1, spin2, spin3, true, true, true);
 			} else {
 				bool reel1Active = false;
 				bool reel2Active = false;
@@ -808,7 +808,7 @@ public class gameOne : MonoBehaviour {
 					reel3Active = true;
 				}
 
-				animateReels ((int)spin1, (int)spin2, (int)spin3, reel1Active, reel2Active, reel3Active);
+				animateReels (spin1, spin2, spin3, reel1Active, reel2Active, reel3Active);
 			}
 		}
 	}
@@ -819,14 +819,14 @@ public class gameOne : MonoBehaviour {
 		if (id1 >= 0 && reel1Active) {			
 			animationSet1.SetActive (true);
 
-			animationSet1.GetComponentInChildren<Image> ().GetComponent<Image> ().sprite = anim [(int)id1];
+			animationSet1.GetComponentInChildren<Image> ().sprite = anim [id1];
 
 			winAnim1.color = new Color (winAnim1.color.r, winAnim1.color.g, winAnim1.color.b, 0);
 		}
 		if (id2 >= 0 && reel2Active) {			
 			animationSet2.SetActive (true);
 
-			animationSet2.GetComponentInChildren<Image> ().GetComponent<Image> ().sprite = anim [(int)id2];
+			animationSet2.GetComponentInChildren<Image> ().sprite = anim [id2];
 
 			winAnim2.color = new Color (winAnim2.color.r, winAnim2.color.g, winAnim2.color.b, 0);
 		}
@@ -835,7 +835,7 @@ public class gameOne : MonoBehaviour {
 		if (id3 >= 0 && id3 < 6 && reel3Active) {				
 			animationSet3.SetActive (true);
 
-			animationSet3.GetComponentInChildren<Image> ().GetComponent<Image> ().sprite = anim [(int)id3];
+			animationSet3.GetComponentInChildren<Image> ().sprite = anim [id3];
 
 			winAnim3.color = new Color (winAnim3.color.r, winAnim3.color.g, winAnim3.color.b, 0);
 
