@@ -490,8 +490,8 @@ public class gameOne : MonoBehaviour {
 		animationSet2.SetActive (false);
 		animationSet3.SetActive (false);
 
-		// -200 means "no stop picked yet" and keeps resetReel looping the reel. Every stop setTime
-		// can produce differs from -200.
+		// -200 means "no stop picked yet" and keeps resetReel looping the reel. Every stop
+		// pickReelStops can produce differs from -200.
 		reel1End = -200;
 		reel2End = -200;
 		reel3End = -200;
@@ -500,50 +500,50 @@ public class gameOne : MonoBehaviour {
 		resetReel (reel2);
 		resetReel (reel3);
 
-		StartCoroutine (setTime ());
+		StartCoroutine (pickReelStops ());
 
 		spinSnd.Play();
 
 		DONButton.gameObject.SetActive (false);
 	}
 
-	void resetReel(GameObject reelId) {
+	void resetReel(GameObject reel) {
 		// Each pass starts at y 422 and scrolls down to -200 at 1750 units per second, then
-		// restarts until setTime assigns a stop.
-		reelId.transform.localPosition = new Vector3 (reelId.transform.localPosition.x, 422, 0);
+		// restarts until pickReelStops assigns a stop.
+		reel.transform.localPosition = new Vector3 (reel.transform.localPosition.x, 422, 0);
 
-		if (reelId == reel1 && reel1End == -200) {
-			reelId.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
+		if (reel == reel1 && reel1End == -200) {
+			reel.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
 				resetReel (reel1);
 			});
-		} else if(reelId == reel1 && reel1End != -200){
+		} else if(reel == reel1 && reel1End != -200){
 			setReel (reel1);
 		}
 
-		if (reelId == reel2 && reel2End == -200) {
-			reelId.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
+		if (reel == reel2 && reel2End == -200) {
+			reel.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
 				resetReel (reel2);
 			});
-		} else if(reelId == reel2 && reel2End != -200){
+		} else if(reel == reel2 && reel2End != -200){
 			setReel (reel2);
 		}
 
-		if (reelId == reel3 && reel3End == -200) {
-			reelId.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
+		if (reel == reel3 && reel3End == -200) {
+			reel.transform.DOLocalMoveY (-200, 1750, false).SetSpeedBased().SetEase (Ease.Linear).OnComplete (() => {
 				resetReel (reel3);
 			});
-		} else if(reelId == reel3 && reel3End != -200){
+		} else if(reel == reel3 && reel3End != -200){
 			setReel (reel3);
 		}
 	}
 
-	void setReel(GameObject reelId) {
-		if (reelId == reel1) {
+	void setReel(GameObject reel) {
+		if (reel == reel1) {
 			// The reel is placed 10 units above its stop and snapped down over 0.2 s to give a
 			// short landing bounce.
-			reelId.transform.localPosition = new Vector3 (reelId.transform.localPosition.x, reel1End - 10, 0);
+			reel.transform.localPosition = new Vector3 (reel.transform.localPosition.x, reel1End - 10, 0);
 
-			reelId.transform.DOLocalMoveY (reel1End, 0.2f, true);
+			reel.transform.DOLocalMoveY (reel1End, 0.2f, true);
 
 			if (reel1End == -28) {
 				reel1Beep.DOFade (1, 0.15f).SetLoops (2, LoopType.Yoyo);
@@ -553,10 +553,10 @@ public class gameOne : MonoBehaviour {
 				reelStopSnd.Play ();
 			}
 
-		} else if (reelId == reel2) {
-			reelId.transform.localPosition = new Vector3 (reelId.transform.localPosition.x, reel2End - 10, 0);
+		} else if (reel == reel2) {
+			reel.transform.localPosition = new Vector3 (reel.transform.localPosition.x, reel2End - 10, 0);
 
-			reelId.transform.DOLocalMoveY (reel2End, 0.2f, true);
+			reel.transform.DOLocalMoveY (reel2End, 0.2f, true);
 
 			if (reel2End == -28) {
 				reel2Beep.DOFade (1, 0.15f).SetLoops (2, LoopType.Yoyo);
@@ -565,9 +565,9 @@ public class gameOne : MonoBehaviour {
 				reelStopSnd.Play ();
 			}
 
-		} else if(reelId == reel3) {
+		} else if(reel == reel3) {
 			spinSnd.Stop();
-			reelId.transform.localPosition = new Vector3 (reelId.transform.localPosition.x, reel3End - 10, 0);
+			reel.transform.localPosition = new Vector3 (reel.transform.localPosition.x, reel3End - 10, 0);
 
 			// When reels 1 and 2 already show the same symbol 0, 4 or 3 (positions -28, 372, 472),
 			// reel 3 spins longer to build suspense. payout then runs from finishFastSpin instead
@@ -579,7 +579,7 @@ public class gameOne : MonoBehaviour {
 				}
 			} 
 
-			reelId.transform.DOLocalMoveY (reel3End, 0.2f, true).OnComplete(payout);
+			reel.transform.DOLocalMoveY (reel3End, 0.2f, true).OnComplete(payout);
 
 			if (reel3End == -28) {
 				reel3Beep.DOFade (1, 0.15f).SetLoops (2, LoopType.Yoyo);
@@ -607,7 +607,7 @@ public class gameOne : MonoBehaviour {
 		reel3.transform.DOLocalMoveY (reel3End, 0.2f, true).OnComplete(payout);
 	}
 
-	IEnumerator setTime() {
+	IEnumerator pickReelStops() {
 
 		yield return new WaitForSecondsRealtime (.3f);
 		float randomReelPos1 = Random.Range (0, 12);
