@@ -1,4 +1,4 @@
-// One test a job, through the scenes that the example builds and the calls that the scene's buttons make.
+// One test for each thing the game does, through the scenes that the example builds and the calls that the scene's buttons make.
 // The engine's state is static: the tests run one at a time, each from a fresh main scene and cleared prefs.
 using System;
 using System.IO;
